@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class diamond_rotation : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        transform.Rotate(Vector3.up * Time.deltaTime * 50f);
+	}
+}
