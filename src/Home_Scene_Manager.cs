@@ -192,7 +192,7 @@ public class Home_Scene_Manager : MonoBehaviour {
 		Padado.SetActive (true);
 		Play_Sound ();
 		Game_Mode.second_time = true;
-		Game_Mode.play_mode = Game_Mode.Play_Mode.frist;
+		Game_Mode.play_mode = Game_Mode.Play_Mode.first;
 
 		Loading_Screen.SetActive (true);
 		Loading_Screen.GetComponent<Animator> ().Play ("Loading_Screen_Anim", -1, 0);

@@ -71,7 +71,7 @@ public class Object_Controller : MonoBehaviour {
 		Current_obj = null;
 		Current_obj = Next_obj;
 
-		if (Player_Controller.move_mode == Player_Controller.Move_mode.ment_base) {
+		if (Player_Controller.move_mode == Player_Controller.Move_Mode.right) {
 			float a = Current_obj.transform.position.x;
 			float a2 = Current_obj.transform.position.z;
 			int random = Random.Range (1, 300);
@@ -142,7 +142,7 @@ public class Object_Controller : MonoBehaviour {
 	}
 
 	IEnumerator Obj_Start_Anim(float target){
-		if (Player_Controller.move_mode == Player_Controller.Move_mode.ment_base) {
+		if (Player_Controller.move_mode == Player_Controller.Move_Mode.right) {
 			float a = target + 15f;
 			while (a > target) {
 				Next_obj.transform.position = new Vector3 (a, -2, Next_obj.transform.position.z);
@@ -165,7 +165,7 @@ public class Object_Controller : MonoBehaviour {
 	public void Add_Diamond(int a){
 		int random = Random.Range (1, 200);
 		if ((random >= 11 && random <= 15)||(random >= 101 && random <= 105)) {
-			if (Player_Controller.move_mode == Player_Controller.Move_mode.ment_base) {
+			if (Player_Controller.move_mode == Player_Controller.Move_Mode.right) {
 				if (a == 1) {
 					GameObject obj = Instantiate (Diamonds [Random.Range (0, 4)]);
 					obj.transform.SetParent (Next_obj.transform);
