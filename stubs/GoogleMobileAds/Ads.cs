@@ -91,7 +91,8 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        // One for the run; a test starts a new run with a new one.
+        public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
