@@ -74,12 +74,13 @@ public static class Program
         Engine.Frame();
     }
 
-    // The finger goes down, moves the content dx sideways over twenty frames, slowing, and is lifted.
+    // The finger goes down, moves the content dx sideways at 600 units a second, holds still for a quarter of a
+    // second and is lifted.
     static void Drag(float dx)
     {
-        const int steps = 20;
-        for (int i = 0; i < steps; i++)
-            Input(mouseButtonDown: i == 0, dragDelta: new Vector2(dx * (steps - i) / (steps * (steps + 1) / 2f), 0));
+        int steps = Math.Max(1, (int)Math.Ceiling(Math.Abs(dx) / 10));
+        for (int i = 0; i < steps + 15; i++)
+            Input(mouseButtonDown: i == 0, dragDelta: new Vector2(i < steps ? dx / steps : 0, 0));
         Input(mouseButtonUp: true);
     }
 

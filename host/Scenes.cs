@@ -248,10 +248,10 @@ public static class Scenes
         GameObject box = Obj(name, null, typeof(Destroy_Obj), typeof(Animator));
         Collide(Obj("Top", box, typeof(BoxCollider)), "box", new Vector3(0, 1, 0), new Vector3(width, 2, width));
         float side = width / 2 + 0.15f;
-        Collide(Obj("Right", box, typeof(BoxCollider)), "right", new Vector3(side, 0.9f, 0), new Vector3(0.3f, 1.8f, width));
-        Collide(Obj("Left", box, typeof(BoxCollider)), "left", new Vector3(-side, 0.9f, 0), new Vector3(0.3f, 1.8f, width));
-        Collide(Obj("Forward", box, typeof(BoxCollider)), "forward", new Vector3(0, 0.9f, side), new Vector3(width, 1.8f, 0.3f));
-        Collide(Obj("Back", box, typeof(BoxCollider)), "back", new Vector3(0, 0.9f, -side), new Vector3(width, 1.8f, 0.3f));
+        Collide(Obj("Right", box, typeof(BoxCollider)), "right", new Vector3(side, 0.975f, 0), new Vector3(0.3f, 1.95f, width));
+        Collide(Obj("Left", box, typeof(BoxCollider)), "left", new Vector3(-side, 0.975f, 0), new Vector3(0.3f, 1.95f, width));
+        Collide(Obj("Forward", box, typeof(BoxCollider)), "forward", new Vector3(0, 0.975f, side), new Vector3(width, 1.95f, 0.3f));
+        Collide(Obj("Back", box, typeof(BoxCollider)), "back", new Vector3(0, 0.975f, -side), new Vector3(width, 1.95f, 0.3f));
         return box;
     }
 
