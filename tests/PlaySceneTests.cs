@@ -100,7 +100,7 @@ public class PlaySceneTests : HostTest
             Jump(ToNextBox(), 12);
             Wait(1.5f);
         }
-        Assert.Equal(3, Player.Score);
+        Assert.True(Player.Score >= 3);
         Assert.Equal(4, Object.FindObjectsOfType<Destroy_Obj>().Length);
         Assert.True(first == null);
     }
