@@ -59,7 +59,6 @@ public class PillarTests : HostTest
     public void JumpsOntoPillarsScoreOneOnTheBlockAndTwoOnTheRedCentre(string button, string highScore)
     {
         Enter(button);
-        Vector3 camera = Camera.main.transform.position;
         Vector3 mountain = button == "Game3" ? Find("mount1").transform.localPosition : Vector3.zero;
         Transform target = NextPillar();
         Jump(target.position.x + 0.45f - Boy.position.x, 8);
@@ -76,7 +75,7 @@ public class PillarTests : HostTest
         Assert.Equal("3", Ui.Score_Text_2.text);
         Assert.Equal("3", Ui.High_Score_Text_2.text);
         Assert.Equal(3, PlayerPrefs.GetInt(highScore));
-        Assert.True(Camera.main.transform.position.x > camera.x + 2);
+        Assert.InRange(Camera.main.transform.position.x, Boy.position.x - 0.25f, Boy.position.x + 0.25f);
         if (button == "Game3") Assert.True(Find("mount1").transform.localPosition.x < mountain.x);
     }
 
