@@ -13,7 +13,10 @@ public static class Program
         Scenes.Start();
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
-            Run(line);
+        {
+            try { Run(line); }
+            catch (FormatException) { Run("help"); }
+        }
     }
 
     // Runs one command; the tests drive the game through here too.
@@ -78,6 +81,11 @@ public static class Program
     // second and is lifted.
     static void Drag(float dx)
     {
+        if (!UnityEngine.Object.FindObjectOfType<ScrollRect>())
+        {
+            Console.WriteLine("No active scroll view");
+            return;
+        }
         int steps = Math.Max(1, (int)Math.Ceiling(Math.Abs(dx) / 10));
         for (int i = 0; i < steps + 15; i++)
             Input(mouseButtonDown: i == 0, dragDelta: new Vector2(i < steps ? dx / steps : 0, 0));
