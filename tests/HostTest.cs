@@ -70,10 +70,15 @@ public abstract class HostTest : IDisposable
     // Online: every request goes to a server on this machine that answers 200.
     protected void Online()
     {
-        int port = new System.Random().Next(20000, 60000);
-        server = new HttpListener();
-        server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        server.Start();
+        int port;
+        for (;;)
+        {
+            port = new System.Random().Next(20000, 60000);
+            server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            try { server.Start(); break; }
+            catch (HttpListenerException) { }
+        }
         new Thread(() =>
         {
             try
