@@ -30,13 +30,13 @@ public static class Program
                 for (int i = (int)Math.Round(Number(argument) * 60); i > 0 && !Engine.QuitRequested; i--) Engine.Frame();
                 break;
             case "press":
-                Input(mouseButtonDown: true);
+                Frame(mouseButtonDown: true);
                 break;
             case "release":
-                Input(mouseButtonUp: true);
+                Frame(mouseButtonUp: true);
                 break;
             case "esc":
-                Input(escapeKey: true);
+                Frame(escapeKey: true);
                 break;
             case "click":
                 Click(argument);
@@ -58,7 +58,7 @@ public static class Program
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
-    static void Input(bool mouseButtonDown = false, bool mouseButtonUp = false, bool escapeKey = false, Vector2? dragDelta = null)
+    static void Frame(bool mouseButtonDown = false, bool mouseButtonUp = false, bool escapeKey = false, Vector2? dragDelta = null)
     {
         Engine.SetInput(mouseButtonDown, mouseButtonUp, escapeKey, dragDelta);
         Engine.Frame();
@@ -88,8 +88,8 @@ public static class Program
         }
         int steps = Math.Max(1, (int)Math.Ceiling(Math.Abs(dx) / 10));
         for (int i = 0; i < steps + 15; i++)
-            Input(mouseButtonDown: i == 0, dragDelta: new Vector2(i < steps ? dx / steps : 0, 0));
-        Input(mouseButtonUp: true);
+            Frame(mouseButtonDown: i == 0, dragDelta: new Vector2(i < steps ? dx / steps : 0, 0));
+        Frame(mouseButtonUp: true);
     }
 
     static void Show(GameObject g, string indent)

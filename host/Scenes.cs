@@ -92,9 +92,11 @@ public static class Scenes
 
         home.Canvas = Ui("Canvas", null, typeof(CanvasScaler));
         foreach (int i in Enumerable.Range(0, 3))
-            At(Obj("Cloud" + i, home.Canvas, typeof(Cloud_Mov)), -400 + 400 * i, 700 - 150 * i).GetComponent<Cloud_Mov>().Cloud_speed = 40 + 10 * i;
-        foreach (Cloud_Mov cloud in home.Canvas.GetComponentsInChildren<Cloud_Mov>())
+        {
+            var cloud = At(Obj("Cloud" + i, home.Canvas, typeof(Cloud_Mov)), -400 + 400 * i, 700 - 150 * i).GetComponent<Cloud_Mov>();
+            cloud.Cloud_speed = 40 + 10 * i;
             cloud.limit = cloud.New_po = 800;
+        }
         foreach (int i in Enumerable.Range(0, 4))
             At(Ui("Star" + i, home.Canvas, typeof(Image), typeof(Star_Blinking)), -450 + 300 * i, 850);
         home.Falling_star_1 = Ui("Falling_star_1", home.Canvas, typeof(Image));
@@ -329,7 +331,6 @@ public static class Scenes
 
         var player = Obj("Player_Controller_2", null, typeof(Player_Controller_2)).GetComponent<Player_Controller_2>();
         player.Player_2d = Obj("Boy", null, typeof(Rigidbody2D), typeof(Animator), typeof(BoxCollider2D), typeof(Player_2d_Collision));
-        player.Player_2d.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         BoxCollider2D feet = player.Player_2d.GetComponent<BoxCollider2D>();
         feet.offset = new Vector2(0, 0.2f);
         feet.size = new Vector2(0.4f, 0.5f);
