@@ -59,7 +59,6 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
         public string error { get; }
-        public string text { get; } = "";
 
         public WWW(string url)
         {
@@ -69,7 +68,6 @@ namespace UnityEngine
             try
             {
                 using HttpResponseMessage response = client.GetAsync(uri).GetAwaiter().GetResult();
-                text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e)
