@@ -1,7 +1,9 @@
-// The start program: does Unity's part and no more. It lays out the scenes (Scenes.cs), loads HomeScene,
-// then reads one command a line from standard input, runs the frames and feeds the player's input.
+// The start program: does Unity's part and no more. It lays out the scenes (Scenes.cs), keeps PlayerPrefs in a
+// file, loads HomeScene, then reads one command a line from standard input, runs the frames and feeds the
+// player's input.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +12,9 @@ public static class Program
 {
     public static void Main()
     {
-        Scenes.Start();
+        Scenes.Setup();
+        PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Application.productName, "PlayerPrefs.txt");
+        Engine.LoadScene("HomeScene");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
         {

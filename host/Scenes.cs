@@ -15,13 +15,19 @@ public static class Scenes
     // What a build's player settings hold, and the first scene.
     public static void Start()
     {
+        Setup();
+        Engine.LoadScene("HomeScene");
+    }
+
+    // The player settings and the scenes, without loading one.
+    public static void Setup()
+    {
         Application.productName = "Jump Game";
         Application.identifier = "com.example.jumpgame";
         Engine.RegisterScene("HomeScene", Home);
         Engine.RegisterScene("PlayScene", Play);
         Engine.RegisterScene("PlayScene2", Pillars);
         Engine.RegisterScene("PlayScene3", Pillars);
-        Engine.LoadScene("HomeScene");
     }
 
     static GameObject Obj(string name, GameObject parent, params Type[] components)

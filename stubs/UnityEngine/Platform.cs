@@ -1,8 +1,10 @@
-// Stand-in for Unity's platform side (UnityEngine): Screen, Application, Debug, PlayerPrefs (in memory),
-// Resources, WWW (a real HTTP GET; WWW_BASE_URL points it at this machine) and the device's Java side
+// Stand-in for Unity's platform side (UnityEngine): Screen, Application, Debug, PlayerPrefs (in memory, or in
+// a file the host names), Resources, WWW (a real HTTP GET; WWW_BASE_URL points it at this machine) and the device's Java side
 // (AndroidJavaClass and AndroidJavaObject, which only print each call).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 
@@ -40,12 +42,48 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static bool loaded;
 
-        public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static void SetInt(string key, int value) => prefs[key] = value;
-        public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetString(string key, string value) => prefs[key] = value;
-        public static void DeleteAll() => prefs.Clear();
+        // Where the values last from one launch to the next, one line a key: "int" or "string", the key and
+        // the value, tab-separated. Read the first time a value is used; null keeps them in memory only.
+        public static string file { get; set; }
+
+        static Dictionary<string, object> Prefs
+        {
+            get
+            {
+                if (!loaded && file != null && File.Exists(file))
+                    foreach (string[] line in File.ReadAllLines(file).Select(l => l.Split('\t', 3)).Where(l => l.Length == 3))
+                        prefs[line[1]] = line[0] == "int" ? int.Parse(line[2], CultureInfo.InvariantCulture) : line[2];
+                loaded = true;
+                return prefs;
+            }
+        }
+
+        static void Set(string key, object value)
+        {
+            if (Prefs.TryGetValue(key, out object old) && old.Equals(value)) return;
+            prefs[key] = value;
+            Save();
+        }
+
+        static void Save()
+        {
+            if (file == null) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllLines(file, prefs.Select(p => (p.Value is int ? "int" : "string") + "\t" + p.Key + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetString(string key, string value) => Set(key, value);
+
+        public static void DeleteAll()
+        {
+            Prefs.Clear();
+            Save();
+        }
     }
 
     public static class Resources
