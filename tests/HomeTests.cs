@@ -146,8 +146,8 @@ public class HomeTests : HostTest
         Wait(2.1f);
         Run("click No_Ads");
         Wait(0.2f);
-        Assert.Contains("Store: purchase of com.towerjumpremoveadvertisement asked", Output);
-        Assert.Contains("OnPurchaseFailed: FAIL. Product: 'com.towerjumpremoveadvertisement', PurchaseFailureReason: PaymentDeclined", Output);
+        Assert.Contains("Store: purchase of " + Purchaser.RemoveAdnonConsumable + " asked", Output);
+        Assert.Contains("OnPurchaseFailed: FAIL. Product: '" + Purchaser.RemoveAdnonConsumable + "', PurchaseFailureReason: PaymentDeclined", Output);
         Assert.False(Home.Loader.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("ShowAds"));
     }
