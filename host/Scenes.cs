@@ -12,14 +12,14 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    // What a build's player settings hold, and the first scene.
+    // Sets up as below, then loads the first scene.
     public static void Start()
     {
         Setup();
         Engine.LoadScene("HomeScene");
     }
 
-    // The player settings and the scenes, without loading one.
+    // What a build's player settings hold, and its scenes, without loading one.
     public static void Setup()
     {
         Application.productName = "Jump Game";

@@ -1,6 +1,6 @@
 // Stand-in for Unity's platform side (UnityEngine): Screen, Application, Debug, PlayerPrefs (in memory, or in
-// a file the host names), Resources, WWW (a real HTTP GET; WWW_BASE_URL points it at this machine) and the device's Java side
-// (AndroidJavaClass and AndroidJavaObject, which only print each call).
+// a file the host names), Resources, WWW (a real HTTP GET; WWW_BASE_URL points it at this machine) and the
+// device's Java side (AndroidJavaClass and AndroidJavaObject, which only print each call).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
