@@ -13,7 +13,7 @@ public static class Program
     public static void Main()
     {
         Scenes.Setup();
-        PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Application.productName, "PlayerPrefs.txt");
+        PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), Application.productName, "PlayerPrefs.txt");
         Engine.LoadScene("HomeScene");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
