@@ -51,6 +51,18 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     }
 
+    // The video outlives the scene: a destroyed script takes its handlers off it, so only the live one answers.
+    public void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
+        RewardBasedVideoAd.Instance.OnAdOpening -= this.HandleRewardBasedVideoOpened;
+        RewardBasedVideoAd.Instance.OnAdStarted -= this.HandleRewardBasedVideoStarted;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+        RewardBasedVideoAd.Instance.OnAdClosed -= this.HandleRewardBasedVideoClosed;
+        RewardBasedVideoAd.Instance.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
+    }
+
     private IEnumerator LocalNotificatio()
     {
         int Seconds = 0;

@@ -183,6 +183,8 @@ public class PlaySceneTests : HostTest
         Fall();
         Run("click Continue", "wait 0.5");
         Assert.Contains("rewarded video YOUR_REWARDED_VIDEO_AD_UNIT_ID shown to its end", Output);
+        // The home screen's ad script, destroyed with its scene, no longer answers the video.
+        Assert.Equal(1, Count("HandleRewardBasedVideoClosed event received"));
         Assert.False(Ui.Continue_Panel.activeSelf || Ui.Loader.activeSelf);
         Assert.Equal(Vector3.zero, Player.Player.transform.position);
         Assert.All(Player.Player.GetComponentsInChildren<MeshRenderer>(), m => Assert.True(m.enabled));
