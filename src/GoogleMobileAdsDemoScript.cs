@@ -252,6 +252,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         while(!this.rewardBasedVideo.IsLoaded())
         {
             WWW www = new WWW("https://www.google.com");
+            yield return www;
             if(www.error != null)
             {
                 break;
