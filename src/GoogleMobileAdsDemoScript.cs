@@ -233,14 +233,14 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
                 FindObjectOfType<UI_Controlller>().Loader.transform.GetChild(0).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controlller>().Loader.transform.GetChild(1).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controlller>().Loader.transform.GetChild(2).gameObject.SetActive(true);
-                StartCoroutine(Set_false_no_connection(FindObjectOfType<UI_Controlller>().Loader.gameObject));
+                StartCoroutine("Set_false_no_connection", FindObjectOfType<UI_Controlller>().Loader.gameObject);
             }
             else if (_game2)
             {
                 FindObjectOfType<UI_Controller_2>().Loader.transform.GetChild(0).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controller_2>().Loader.transform.GetChild(1).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controller_2>().Loader.transform.GetChild(2).gameObject.SetActive(true);
-                StartCoroutine(Set_false_no_connection(FindObjectOfType<UI_Controller_2>().Loader.gameObject));
+                StartCoroutine("Set_false_no_connection", FindObjectOfType<UI_Controller_2>().Loader.gameObject);
             }
         }
     }
@@ -283,14 +283,14 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
                 FindObjectOfType<UI_Controlller>().Loader.transform.GetChild(0).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controlller>().Loader.transform.GetChild(1).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controlller>().Loader.transform.GetChild(2).gameObject.SetActive(true);
-                StartCoroutine(Set_false_no_connection(FindObjectOfType<UI_Controlller>().Loader.gameObject));
+                StartCoroutine("Set_false_no_connection", FindObjectOfType<UI_Controlller>().Loader.gameObject);
             }
             else if (_game2)
             {
                 FindObjectOfType<UI_Controller_2>().Loader.transform.GetChild(0).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controller_2>().Loader.transform.GetChild(1).gameObject.SetActive(false);
                 FindObjectOfType<UI_Controller_2>().Loader.transform.GetChild(2).gameObject.SetActive(true);
-                StartCoroutine(Set_false_no_connection(FindObjectOfType<UI_Controller_2>().Loader.gameObject));
+                StartCoroutine("Set_false_no_connection", FindObjectOfType<UI_Controller_2>().Loader.gameObject);
             }
 
             print("Video Ads not loaded...");
