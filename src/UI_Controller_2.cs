@@ -421,7 +421,7 @@ public class UI_Controller_2 : MonoBehaviour
 
         StartCoroutine("Continue_Anim");
 
-        if(!Giveup_Screen.activeSelf || !Loading_Screen.activeSelf) {
+        if(!Giveup_Screen.activeSelf && !Loading_Screen.activeSelf) {
 
             Play_Music(1, 7);
         }

@@ -525,7 +525,7 @@ public class UI_Controlller : MonoBehaviour
         Continue_Panel.transform.GetChild(2).GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -100f);
         StartCoroutine("Continue_Anim");
 
-        if (!Giveup_Screen.activeSelf || !Loading_Screen.activeSelf)
+        if (!Giveup_Screen.activeSelf && !Loading_Screen.activeSelf)
         {
             Play_Music(1, 7);
         }
