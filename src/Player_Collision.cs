@@ -119,10 +119,11 @@ public class Player_Collision : MonoBehaviour
     }
     IEnumerator destroy_effect()
     {
+        GameObject effect = diamond_effect;
         yield return new WaitForSeconds(1);
-        if (diamond_effect != null)
+        if (effect != null)
         {
-            Destroy(diamond_effect);
+            Destroy(effect);
         }
     }
 }
