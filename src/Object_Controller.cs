@@ -41,7 +41,7 @@ public class Object_Controller : MonoBehaviour {
 		System.Random r = new System.Random();
 		for (int i = n - 1; i > 0; i--)
 		{
-			int j = r.Next(0, i);
+			int j = r.Next(0, i + 1);
 			//swap arr[i] with the element at random index
 			GameObject temp = arr[i];
 			arr[i] = arr[j];
