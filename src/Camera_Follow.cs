@@ -22,10 +22,10 @@ public class Camera_Follow : MonoBehaviour
         {
             float Height = Screen.height;
             float Width = Screen.width;
-            float Aspect_Ration = Height / Width;
+            float Aspect_Ratio = Height / Width;
 
-            float oriAspect_Ration = Aspect_Ration - (4f / 3f);
-            float Extra_Size_1 = Mathf.Clamp(12f * oriAspect_Ration / 3f, 0f, 10f);
+            float oriAspect_Ratio = Aspect_Ratio - (4f / 3f);
+            float Extra_Size_1 = Mathf.Clamp(12f * oriAspect_Ratio / 3f, 0f, 10f);
 
             Camera.main.orthographicSize = 10f + Extra_Size_1;
         }
@@ -33,10 +33,10 @@ public class Camera_Follow : MonoBehaviour
         {
             float Height = Screen.height;
             float Width = Screen.width;
-            float Aspect_Ration = Height / Width;
+            float Aspect_Ratio = Height / Width;
 
-            float oriAspect_Ration = Aspect_Ration - (4f / 3f);   //1.33333..
-            float Extra_Size_2 = Mathf.Clamp(10f * oriAspect_Ration / 5f, 0f, 2f);
+            float oriAspect_Ratio = Aspect_Ratio - (4f / 3f);   //1.33333..
+            float Extra_Size_2 = Mathf.Clamp(10f * oriAspect_Ratio / 5f, 0f, 2f);
 
             Camera.main.orthographicSize = 5f + Extra_Size_2;
 

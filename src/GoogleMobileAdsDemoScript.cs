@@ -47,7 +47,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         this.RequestRewardBasedVideo();
 
         NotificationManager.CancelAll();
-        StartCoroutine(LocalNotificatio());
+        StartCoroutine(LocalNotification());
 
     }
 
@@ -63,7 +63,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         RewardBasedVideoAd.Instance.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
     }
 
-    private IEnumerator LocalNotificatio()
+    private IEnumerator LocalNotification()
     {
         int Seconds = 0;
 

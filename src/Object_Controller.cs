@@ -66,7 +66,7 @@ public class Object_Controller : MonoBehaviour {
 		Current_obj.GetComponent<Animator> ().Play ("Box_press_up_Anim", -1, 0.5f - c);
 	}
 
-	public void Instatiate_New_Object(){
+	public void Instantiate_New_Object(){
 
 		Current_obj = null;
 		Current_obj = Next_obj;

@@ -16,11 +16,11 @@ public class Object_detecter : MonoBehaviour
             {
                 if (hit.distance > 0.05f)
                 {
-                    Player_Controller_2.Instance._sholud_Fall = true;
+                    Player_Controller_2.Instance._should_Fall = true;
                 }
                 else
                 {
-                    Player_Controller_2.Instance._sholud_Fall = false;
+                    Player_Controller_2.Instance._should_Fall = false;
                    
                     
                     if (hit.transform.parent.gameObject != Object_Controller_2.Instance.Current_pillor && hit.transform.parent.gameObject != Object_Controller_2.Instance.Current_pillor_2)
@@ -36,7 +36,7 @@ public class Object_detecter : MonoBehaviour
         }
         else
         {
-            Player_Controller_2.Instance._sholud_Fall = true;
+            Player_Controller_2.Instance._should_Fall = true;
             Player_Controller_2.Instance.Player2d_target_po = new Vector3(transform.transform.position.x, 5, 0); 
             Player_Controller_2.Instance.Take_jump();
             gameObject.SetActive(false);

@@ -48,7 +48,7 @@ public class Player_Collision : MonoBehaviour
                     Player_Controller.move_mode = Player_Controller.Move_Mode.forward;
                 }
                 FindObjectOfType<Camera_Follow>()._start_follow = true;
-                Object_Controller.Instance.Instatiate_New_Object();
+                Object_Controller.Instance.Instantiate_New_Object();
             }
             else if(collision.transform.parent.gameObject == Object_Controller.Instance.Current_obj)
             {

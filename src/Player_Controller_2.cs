@@ -24,7 +24,7 @@ public class Player_Controller_2 : MonoBehaviour {
 	public Vector3 Player2d_target_po;
 	public Coroutine Jump;
 
-	public bool _sholud_Fall;
+	public bool _should_Fall;
 	public bool _mouse_down;
 	public bool _should_jump;
 
@@ -35,7 +35,7 @@ public class Player_Controller_2 : MonoBehaviour {
 		Instance = this;
 		_mouse_down = false;
 		_should_jump = true;
-		_sholud_Fall = false;
+		_should_Fall = false;
 		Detecter.SetActive (false);
 		Player_2d.transform.position = new Vector3 (-2.5f, -0.5f,0f);
 		Player_2d.GetComponent<Rigidbody2D> ().bodyType = RigidbodyType2D.Kinematic;
@@ -49,7 +49,7 @@ public class Player_Controller_2 : MonoBehaviour {
 	void Update () {
 		
 		if (Input.GetMouseButtonDown (0)) {
-			Presse_Down ();
+			Pressed_Down ();
 		} else if (Input.GetMouseButtonUp (0)) {
 			Pressed_Up ();
 		}
@@ -59,7 +59,7 @@ public class Player_Controller_2 : MonoBehaviour {
 
 
 
-	void Presse_Down()
+	void Pressed_Down()
 	{
 		if (!_mouse_down && _should_jump && !ui_controller.Loading_Screen.activeSelf && !ui_controller.Giveup_Screen.activeSelf && EventSystem.current.currentSelectedGameObject == null) {
 			ui_controller.Play_Music (1, 1);
@@ -159,7 +159,7 @@ public class Player_Controller_2 : MonoBehaviour {
 
 	IEnumerator Check_For_Jump_or_Fall()
 	{
-		if (_sholud_Fall) {
+		if (_should_Fall) {
 			Game_Mode.player_mode = Game_Mode.Player_Mode.gameover;
 			ui_controller.Play_Music (2, 5);
 			ui_controller.Padado.SetActive (true);

@@ -355,7 +355,7 @@ public class UI_Controller_2 : MonoBehaviour
 
         Player_Controller_2.Instance.Player_2d.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
 
-        Player_Controller_2.Instance._sholud_Fall = false;
+        Player_Controller_2.Instance._should_Fall = false;
 
         Player_Controller_2.Instance._should_jump = true;
 

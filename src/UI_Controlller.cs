@@ -47,7 +47,7 @@ public class UI_Controlller : MonoBehaviour
     /// Unlock threshold per character index, compared against HighScore_1; index 4 needs 0, so that
     /// character is always unlocked and matches the default selection of 4.
     /// </summary>
-    int[] campare_score = { 200, 400, 600, 800, 0, 1000, 1200, 1600, 1800, 2000 };
+    int[] compare_score = { 200, 400, 600, 800, 0, 1000, 1200, 1600, 1800, 2000 };
 
     void Awake()
     {
@@ -120,7 +120,7 @@ public class UI_Controlller : MonoBehaviour
         {
             // Flags are only ever set to 1, never cleared; for example, a high score of 650 sets
             // player0, player1, player2 and player4 (thresholds 200, 400, 600 and 0).
-            if (PlayerPrefs.GetInt("HighScore_1", 0) >= campare_score[i])
+            if (PlayerPrefs.GetInt("HighScore_1", 0) >= compare_score[i])
             {
                 PlayerPrefs.SetInt("player" + (i) + "_lock", 1);
             }
@@ -147,9 +147,9 @@ public class UI_Controlller : MonoBehaviour
                 PLayer_Selection_Panel.GetComponent<Animator>().Play("Player_Selection_Reve_Anim", -1, 0f);
                 StartCoroutine(False_Player_Selection_Screen());
                 // The snow coroutines are started by name so they can be stopped by name; stopping
-                // snow_vissible keeps a pending show from firing after the close.
-                StopCoroutine("snow_vissible");
-                StartCoroutine("snow_dissable");
+                // snow_visible keeps a pending show from firing after the close.
+                StopCoroutine("snow_visible");
+                StartCoroutine("snow_disable");
             }
             else if (!PLayer_Selection_Panel.activeSelf && !Continue_Panel.activeSelf && !Giveup_Screen.activeSelf && !Loading_Screen.activeSelf)
             {
@@ -291,7 +291,7 @@ public class UI_Controlller : MonoBehaviour
     public void Open_Player_Selection()
     {
         Play_Music(0, 0);
-        StartCoroutine("snow_vissible");
+        StartCoroutine("snow_visible");
         PLayer_Selection_Panel.SetActive(true);
         PLayer_Selection_Panel.GetComponent<Animator>().Play("Player_Selection_Anim", -1, 0f);
         // Old listeners are removed first so reopening the picker does not stack close handlers on
@@ -302,8 +302,8 @@ public class UI_Controlller : MonoBehaviour
             Play_Music(0, 0);
             PLayer_Selection_Panel.GetComponent<Animator>().Play("Player_Selection_Reve_Anim", -1, 0f);
             StartCoroutine(False_Player_Selection_Screen());
-            StopCoroutine("snow_vissible");
-            StartCoroutine("snow_dissable");
+            StopCoroutine("snow_visible");
+            StartCoroutine("snow_disable");
         });
 
         // Scrolls to the saved character; for example, the default character 4 gives x = -720.
@@ -317,13 +317,13 @@ public class UI_Controlller : MonoBehaviour
         PLayer_Selection_Panel.SetActive(false);
     }
 
-    IEnumerator snow_vissible()
+    IEnumerator snow_visible()
     {
         yield return new WaitForSeconds(0.25f);
         Bg1.SetActive(true);
         Snow.SetActive(true);
         // After a 0.25 s delay, hides the first six canvas children behind the picker;
-        // snow_dissable shows them again.
+        // snow_disable shows them again.
         for (int i = 0; i < 6; i++)
         {
             Canvas.transform.GetChild(i).gameObject.SetActive(false);
@@ -332,7 +332,7 @@ public class UI_Controlller : MonoBehaviour
 
     }
 
-    IEnumerator snow_dissable()
+    IEnumerator snow_disable()
     {
         Bg1.SetActive(false);
         Snow.SetActive(false);
@@ -387,7 +387,7 @@ public class UI_Controlller : MonoBehaviour
             UnLock.SetActive(false);
             Select_Button.SetActive(false);
             Selected_Button.SetActive(false);
-            Lock.GetComponent<Text>().text = "Get High Score up to " + campare_score[player_number] + " to get unlock this Player";
+            Lock.GetComponent<Text>().text = "Get High Score up to " + compare_score[player_number] + " to get unlock this Player";
         }
     }
 
