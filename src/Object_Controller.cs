@@ -72,55 +72,55 @@ public class Object_Controller : MonoBehaviour {
 		Current_obj = Next_obj;
 
 		if (Player_Controller.move_mode == Player_Controller.Move_Mode.right) {
-			float a = Current_obj.transform.position.x;
-			float a2 = Current_obj.transform.position.z;
+			float x = Current_obj.transform.position.x;
+			float z = Current_obj.transform.position.z;
 			int random = Random.Range (1, 300);
 			float rand = 0;
 			if (random > 0 && random <= 100) {
 				Next_obj = Instantiate (
 					Objects_N [Random.Range (0, Objects_N.Count)]);
-				rand = a + Random.Range (6.0f, (10.0f));
+				rand = x + Random.Range (6.0f, (10.0f));
 				Add_Diamond (1);
 			} 
 			else if (random > 100 && random <= 200) {
 				Next_obj = Instantiate (
 					Objects_L [Random.Range (0, Objects_L.Count)]);
-				rand = a + Random.Range (7.5f, (10.0f));
+				rand = x + Random.Range (7.5f, (10.0f));
 				Add_Diamond (1);
 			} 
 			else {
 				Next_obj = Instantiate (
 					Objects_S [Random.Range (0, Objects_S.Count)]);
-				rand = a + Random.Range (5.8f, (9.0f));
+				rand = x + Random.Range (5.8f, (9.0f));
 				Add_Diamond (0);
 			}
-			Next_obj.transform.position = new Vector3 (rand + 15, -2, a2);
+			Next_obj.transform.position = new Vector3 (rand + 15, -2, z);
 			StartCoroutine (Obj_Start_Anim (rand));
 		} 
 		else {
-			float b = Current_obj.transform.position.x;
-			float b2 = Current_obj.transform.position.z;
+			float x = Current_obj.transform.position.x;
+			float z = Current_obj.transform.position.z;
 			int random = Random.Range (1, 300);
 			float rand = 0;
 			if (random > 0 && random <= 100) {
 				Next_obj = Instantiate (
 					Objects_N [Random.Range (0, Objects_N.Count)]);
-				rand = b2 + Random.Range (6.0f, (10.0f));
+				rand = z + Random.Range (6.0f, (10.0f));
 				Add_Diamond (1);
 			} 
 			else if (random > 100 && random <= 200) {
 				Next_obj = Instantiate (
 					Objects_L [Random.Range (0, Objects_L.Count)]);
-				rand = b2 + Random.Range (7.5f, (10.0f));
+				rand = z + Random.Range (7.5f, (10.0f));
 				Add_Diamond (1);
 			} 
 			else {
 				Next_obj = Instantiate (
 					Objects_S [Random.Range (0, Objects_S.Count)]);
-				rand = b2 + Random.Range (5.8f, (9.0f));
+				rand = z + Random.Range (5.8f, (9.0f));
 				Add_Diamond (0);
 			}
-			Next_obj.transform.position = new Vector3 (b, -2, rand + 15);
+			Next_obj.transform.position = new Vector3 (x, -2, rand + 15);
 			StartCoroutine (Obj_Start_Anim (rand));
 		}
 

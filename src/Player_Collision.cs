@@ -21,9 +21,9 @@ public class Player_Collision : MonoBehaviour
             if (collision.transform.parent.gameObject == Object_Controller.Instance.Next_obj)
             {
                 Player_Controller.Instance._collision_with_new_box = true;
-                int a_ran = Random.Range(1, 41);
+                int random = Random.Range(1, 41);
                 
-                if (a_ran > 0 && a_ran < 21)
+                if (random > 0 && random < 21)
                 {
                     if (Player_Controller.move_mode == Player_Controller.Move_Mode.right)
                     {

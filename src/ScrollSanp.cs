@@ -101,11 +101,10 @@ public class ScrollSanp : MonoBehaviour
 
         print(Target_po);
 
-		float nostar = Mathf.Abs (Target_po);
-		int star = (int)nostar / 180;
-		FindObjectOfType<UI_Controlller>().P_Selections [star].SetActive (true);
-		FindObjectOfType<UI_Controlller>().P_Selections [star].GetComponent<Animator> ().enabled = true;
-		FindObjectOfType<UI_Controlller>().Player_Number = star;
+		int player_number = (int)Mathf.Abs (Target_po) / 180;
+		FindObjectOfType<UI_Controlller>().P_Selections [player_number].SetActive (true);
+		FindObjectOfType<UI_Controlller>().P_Selections [player_number].GetComponent<Animator> ().enabled = true;
+		FindObjectOfType<UI_Controlller>().Player_Number = player_number;
         FindObjectOfType<UI_Controlller>().Check_Player_Lock_Unlock();
 	}
 
