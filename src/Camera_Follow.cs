@@ -40,7 +40,7 @@ public class Camera_Follow : MonoBehaviour
 
             Camera.main.orthographicSize = 5f + Extra_Size_2;
 
-            transform.GetChild(0).GetChild(0).transform.localPosition = new Vector3(0f, Camera.main.orthographicSize + 2.5f, 0f);
+            transform.GetChild(0).GetChild(0).localPosition = new Vector3(0f, Camera.main.orthographicSize + 2.5f, 0f);
         }
     }
 

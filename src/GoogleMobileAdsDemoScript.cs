@@ -73,7 +73,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
             Seconds += 259200;
             NotificationManager.SendWithAppIcon(System.TimeSpan.FromSeconds(Seconds),
-                    "" + Application.productName,
+                    Application.productName,
                     "It's been so long since you have played " + Application.productName + " Tap here to play now",
                     new Color(0, 0.6f, 1),
                     NotificationIcon.Event);

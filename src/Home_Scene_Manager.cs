@@ -73,13 +73,13 @@ public class Home_Scene_Manager : MonoBehaviour {
 			PlayerPrefs.SetInt ("HighScore_2", 0);
 			PlayerPrefs.SetInt ("HighScore_3", 0);
 
-			PlayerPrefs.SetInt ("Sound", 1);;
+			PlayerPrefs.SetInt ("Sound", 1);
 			PlayerPrefs.SetInt ("Music", 1);
 			PlayerPrefs.SetInt ("ShowAds", 1);
 		}
 
 		//screen size
-		float ratio = (float)Screen.height / (float)Screen.width;
+		float ratio = (float)Screen.height / Screen.width;
 		if (ratio < 1.4f) {
 			Canvas.GetComponent<CanvasScaler> ().matchWidthOrHeight = 0.4f;
 		} else {

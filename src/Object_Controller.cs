@@ -23,8 +23,7 @@ public class Object_Controller : MonoBehaviour {
 	void Start () {
 		Instance = this;
 
-		int n = Objects_N.Count;
-		randomize (Objects_N, n);
+		randomize (Objects_N, Objects_N.Count);
 
 		Current_obj = Instantiate (Objects_N [Random.Range (0, Objects_N.Count)]);
 		Current_obj.transform.position = new Vector3 (0.0f, -2, 0);

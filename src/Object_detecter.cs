@@ -29,7 +29,7 @@ public class Object_detecter : MonoBehaviour
 
                     }
                 }
-                Player_Controller_2.Instance.Player2d_target_po = new Vector3(transform.transform.position.x, hit.collider.gameObject.transform.parent.transform.position.y, 0);
+                Player_Controller_2.Instance.Player2d_target_po = new Vector3(transform.position.x, hit.collider.gameObject.transform.parent.position.y, 0);
                 Player_Controller_2.Instance.Take_jump();
                 gameObject.SetActive(false);
             }
@@ -37,7 +37,7 @@ public class Object_detecter : MonoBehaviour
         else
         {
             Player_Controller_2.Instance._should_Fall = true;
-            Player_Controller_2.Instance.Player2d_target_po = new Vector3(transform.transform.position.x, 5, 0); 
+            Player_Controller_2.Instance.Player2d_target_po = new Vector3(transform.position.x, 5, 0); 
             Player_Controller_2.Instance.Take_jump();
             gameObject.SetActive(false);
         }

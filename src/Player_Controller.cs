@@ -121,8 +121,7 @@ public class Player_Controller : MonoBehaviour
                 _MouseDown = false;
                 ui_controller.Padado.SetActive(false);
 
-                Vector3 exlosion_position = Player.transform.position + new Vector3(0, 0.5f, 0);
-                Takeoff_explosion.transform.position = exlosion_position;
+                Takeoff_explosion.transform.position = Player.transform.position + new Vector3(0, 0.5f, 0);
                 Takeoff_explosion.GetComponent<ParticleSystem>().Play();
 
                 Player.transform.GetChild(2).gameObject.SetActive(false);
@@ -187,7 +186,6 @@ public class Player_Controller : MonoBehaviour
         curveY.AddKey(0.2f, Player.transform.position.y + 3);
 
         float startTime = Time.time;
-        Vector3 startPos = Player.transform.position;
         float distCovered = 0;
         while (distCovered < 0.5f)
         {

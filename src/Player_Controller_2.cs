@@ -146,7 +146,6 @@ public class Player_Controller_2 : MonoBehaviour {
 			curveY.AddKey (0.2f, targetPos.y + 1.5f + (targetPos.x - Player_2d.transform.position.x) / 1.5f);
 		}
 		float startTime = Time.time;
-		Vector3 startPos = Player_2d.transform.position;
 		float distCovered = 0;
 		while (distCovered < 0.5) {
 			distCovered = (Time.time - startTime) * Player2d_Li_Speed;

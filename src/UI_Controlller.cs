@@ -348,25 +348,23 @@ public class UI_Controlller : MonoBehaviour
     {
         // Uses Player_Number as set elsewhere: the current player object is destroyed and replaced
         // by Players[Player_Number], held kinematic, and the choice is saved.
-        int player_number = Player_Number;
         Play_Music(0, 0);
         Destroy(Player_Controller.Instance.Player);
-        Player_Controller.Instance.Player = Instantiate(Player_Controller.Instance.Players[player_number]);
+        Player_Controller.Instance.Player = Instantiate(Player_Controller.Instance.Players[Player_Number]);
         Player_Controller.Instance.Player.GetComponent<Rigidbody>().isKinematic = true;
-        PlayerPrefs.SetInt("Selected_Player", player_number);
+        PlayerPrefs.SetInt("Selected_Player", Player_Number);
         Select_Button.SetActive(false);
         Selected_Button.SetActive(true);
     }
 
     public void Check_Player_Lock_Unlock()
     {
-        int player_number = Player_Number;
         // Three states: unlocked and saved as selected shows Selected_Button; unlocked but not
         // selected shows Select_Button; locked hides both and prints the threshold, for example
         // 200 for player 0.
-        if (PlayerPrefs.GetInt("player" + player_number + "_lock", 0) == 1)
+        if (PlayerPrefs.GetInt("player" + Player_Number + "_lock", 0) == 1)
         {
-            if (PlayerPrefs.GetInt("Selected_Player", 4) == player_number)
+            if (PlayerPrefs.GetInt("Selected_Player", 4) == Player_Number)
             {
                 Lock.SetActive(false);
                 UnLock.SetActive(true);
@@ -387,7 +385,7 @@ public class UI_Controlller : MonoBehaviour
             UnLock.SetActive(false);
             Select_Button.SetActive(false);
             Selected_Button.SetActive(false);
-            Lock.GetComponent<Text>().text = "Get High Score up to " + compare_score[player_number] + " to get unlock this Player";
+            Lock.GetComponent<Text>().text = "Get High Score up to " + compare_score[Player_Number] + " to get unlock this Player";
         }
     }
 
