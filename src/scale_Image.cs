@@ -9,13 +9,13 @@ public class scale_Image : MonoBehaviour {
         float width = spriteRenderer.sprite.bounds.size.x;
         float height = spriteRenderer.sprite.bounds.size.y;
 
-        // Step 1 - the world height in units  
+        // the world height in units  
         var worldScreenHeight = Camera.main.orthographicSize * 2.0f;
 
-        // Step 2 - the world width, using current unit height and current aspect ratio  
+        // the world width, using current unit height and current aspect ratio  
         var worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
 
-        // Step 3 - update the scale of the object as:  
+        // update the scale of the object as:  
         // new object scale = (world unit dimension) / (sprite dimension in unit size 1) 
 
         // width calculaation
